@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 
 public class InAppPurchasing : MonoBehaviour, IStoreListener
