@@ -44,7 +44,7 @@ public static class Program
             Add(gift, "desText", typeof(Text));
             Add(Add(gift, "getBtn", typeof(Button)).transform, "Text", typeof(Text));
         }
-        scoreTexts = new List<GameObject> { Add(canvas, "score", typeof(Text), typeof(GetScoreText)) };
+        scoreTexts = [Add(canvas, "score", typeof(Text), typeof(GetScoreText))];
         Transform ball = Add(null, "Ball", typeof(Ball), typeof(Collider)).transform;
         ball.gameObject.tag = "Ball";
         ball.localPosition = new Vector3(0, 2);
@@ -104,11 +104,12 @@ public static class Program
         OpenStore(false);
         Debug.Log("shop: theme " + TextOf("shopPanel", "theme", "theme_1", "priceText") + "; store: " + TextOf("crystal_1000", "count") + " " + TextOf("crystal_1000", "price"));
         Get<GetGift>("today").GiftInfo(1200, true, Resources.Load("Texture/Common/crystal", typeof(Sprite)) as Sprite);
+        Get<GetGift>("tomorrow").GiftInfo(0, false, new Sprite { name = "face_2" });
         Click("today", "getBtn");
         Click("shopPanel", "theme", "theme_1");
         Click("shopPanel", "theme", "theme_2");
         Debug.Log("gift claimed, theme_1 bought: crystals " + controller.crystal + ", background " + controller.background.overrideSprite.name
-            + ", theme_2 costs " + TextOf("shopPanel", "theme", "theme_2", "priceText"));
+            + ", theme_2 costs " + TextOf("shopPanel", "theme", "theme_2", "priceText") + "; tomorrow's gift claimable " + Get<Button>("tomorrow", "getBtn").interactable);
         Click("shopPanel", "effect", "effect_0");
         Engine.Run(5);
         Debug.Log("effect_0 shared, on the ball: " + Menu.ball.transform.Find("effect").GetComponent<SpriteRenderer>().sprite.name);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace cn.sharesdk.unity3d;
 
-public enum ContentType { Image = 2 }
+public enum ContentType { Image }
 
 public class ShareContent
 {

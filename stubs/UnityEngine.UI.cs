@@ -13,7 +13,7 @@ public class Image : Behaviour
 public class Text : Behaviour
 {
     public string text;
-    public Color color = new Color(0, 0, 0, 1);
+    public Color color = new(0, 0, 0, 1);
 }
 
 public struct ColorBlock

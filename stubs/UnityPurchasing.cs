@@ -12,7 +12,7 @@ public class Product { }
 public class PurchaseEventArgs { }
 public class StandardPurchasingModule
 {
-    public static StandardPurchasingModule Instance() => new StandardPurchasingModule();
+    public static StandardPurchasingModule Instance() => new();
 }
 public class IDs : Dictionary<string, string> { }
 public static class GooglePlay
@@ -47,7 +47,7 @@ public class ConfigurationBuilder
 {
     internal HashSet<string> products = new();
 
-    public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
+    public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new();
     public void AddProduct(string id, ProductType type, IDs storeIDs) => products.Add(id);
 }
 
@@ -60,7 +60,7 @@ public class UnityPurchasing : IStoreController, IExtensionProvider, IAppleExten
 
     public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
     {
-        UnityPurchasing store = new UnityPurchasing { listener = listener, builder = builder };
+        UnityPurchasing store = new() { listener = listener, builder = builder };
         if (Application.internetReachability == NetworkReachability.NotReachable)
             listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
         else
