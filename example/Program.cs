@@ -6,6 +6,7 @@ using UnityEngine.UI;
 public static class Program
 {
     public static List<GameObject> scoreTexts;
+    private static string[] types = { "theme", "effect", "face" };
 
     // Builds the scene as Unity's scene holds it, then runs its first frame.
     public static void LoadScene()
@@ -16,7 +17,7 @@ public static class Program
         Transform canvas = Add(null, "Canvas", typeof(Canvas), typeof(Menu)).transform;
         Add(canvas, "signBtn", typeof(Animator));
         Transform shop = Add(canvas, "shopPanel", typeof(ShopPanel)).transform;
-        foreach (string type in new[] { "theme", "effect", "face" })
+        foreach (string type in types)
         {
             Transform items = Add(shop, type).transform;
             for (int i = 0; i < 3; i++)
@@ -80,9 +81,11 @@ public static class Program
 
     public static void Click(params string[] path) => Get<Button>(path).onClick.Invoke();
 
+    public static string Shown(string part) => Menu.ball.transform.Find(part).GetComponent<SpriteRenderer>().sprite.name;
+
     public static void OpenShop()
     {
-        foreach (string type in new[] { "theme", "effect", "face" })
+        foreach (string type in types)
             Get<ShopPanel>("shopPanel").UpdateLoadInventory(type);
     }
 
@@ -112,7 +115,7 @@ public static class Program
             + ", theme_2 costs " + TextOf("shopPanel", "theme", "theme_2", "priceText") + "; tomorrow's gift claimable " + Get<Button>("tomorrow", "getBtn").interactable);
         Click("shopPanel", "effect", "effect_0");
         Engine.Run(5);
-        Debug.Log("effect_0 shared, on the ball: " + Menu.ball.transform.Find("effect").GetComponent<SpriteRenderer>().sprite.name);
+        Debug.Log("effect_0 shared, on the ball: " + Shown("effect"));
         Click("crystal_1000", "buyBtn");
         Get<GetScoreText>("score").SetText(10, 0, scoreTexts);
         GameObject.FindObjectOfType<Item>().DropDown();

@@ -21,8 +21,6 @@ public class GameTests
 
     private static bool Selected(string type, int i) => Get<Transform>("shopPanel", type, type + "_" + i, "selectBtn", "selected").gameObject.activeSelf;
 
-    private static string Shown(string part) => Menu.ball.transform.Find(part).GetComponent<SpriteRenderer>().sprite.name;
-
     [Fact]
     public void StartPlaysEveryJob()
     {
