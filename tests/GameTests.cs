@@ -108,11 +108,13 @@ public class GameTests
     [Fact]
     public void ClaimingTodaysGiftAddsCrystalsAndMarksToday()
     {
+        Menu.mouth = 1;
+        Menu.day = 11;
         Get<GetGift>("today").GiftInfo(50, true, new Sprite());
         Click("today", "getBtn");
         Assert.Equal(50, Controller._instance.crystal);
         Assert.Equal(1, PlayerPrefs.GetInt("getGiftCount"));
-        Assert.Equal(1, PlayerPrefs.GetInt(Menu.year + "" + Menu.mouth + Menu.day));
+        Assert.Equal(1, PlayerPrefs.GetInt(Menu.year + "0111"));
         Assert.False(Get<Animator>("signBtn").enabled);
         Assert.False(Get<Button>("today", "getBtn").interactable);
     }
