@@ -53,7 +53,7 @@ public class GetGift : MonoBehaviour
 
         PlayerPrefs.SetInt("getGiftCount", PlayerPrefs.GetInt("getGiftCount") + 1);
 
-        PlayerPrefs.SetInt(Menu.year.ToString() + Menu.mouth.ToString("00") + Menu.day.ToString("00"), 1);
+        PlayerPrefs.SetInt(Menu.year.ToString() + Menu.month.ToString("00") + Menu.day.ToString("00"), 1);
 
         GameObject.FindObjectOfType<Canvas>().GetComponent<Menu>().CancelSignBtnShakeAnim();
     }

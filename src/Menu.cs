@@ -4,14 +4,14 @@ using UnityEngine;
 public class Menu : MonoBehaviour
 {
     public static int year;
-    public static int mouth;
+    public static int month;
     public static int day;
     public static Ball ball;
 
     private void Start()
     {
         year = DateTime.Today.Year;
-        mouth = DateTime.Today.Month;
+        month = DateTime.Today.Month;
         day = DateTime.Today.Day;
         ball = FindObjectOfType<Ball>();
     }

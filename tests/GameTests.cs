@@ -108,7 +108,7 @@ public class GameTests
     [Fact]
     public void ClaimingTodaysGiftAddsCrystalsAndMarksToday()
     {
-        Menu.mouth = 1;
+        Menu.month = 1;
         Menu.day = 11;
         Get<GetGift>("today").GiftInfo(50, true, new Sprite());
         Click("today", "getBtn");
