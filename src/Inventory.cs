@@ -101,14 +101,14 @@ public class Inventory : MonoBehaviour
                 btn.overrideSprite = Resources.Load("Texture/Shop/shop_" + imageName, typeof(Sprite)) as Sprite;
                 btn.gameObject.SetActive(true);
                 priceText.gameObject.SetActive(false);
-                crystalImage.gameObject.SetActive(false);
+                crystalImage.SetActive(false);
             }
         }
         else
         {
             selectBtn.gameObject.SetActive(true);
             priceText.gameObject.SetActive(false);
-            crystalImage.gameObject.SetActive(false);
+            crystalImage.SetActive(false);
         }
     }
 
@@ -172,7 +172,7 @@ public class Inventory : MonoBehaviour
 
                 selectBtn.gameObject.SetActive(true);
                 priceText.gameObject.SetActive(false);
-                crystalImage.gameObject.SetActive(false);
+                crystalImage.SetActive(false);
 
                 shopPanel.UpdateLoadInventory(type);
 
