@@ -60,7 +60,6 @@ public class CrystalInventory : MonoBehaviour
         if (avoidAds)
         {
             countText.gameObject.SetActive(false);
-            Image image = transform.Find("Image").GetComponent<Image>();
             image.overrideSprite = Resources.Load("Texture/Shop/TV", typeof(Sprite)) as Sprite;
             avoidAds = true;
         }

@@ -26,7 +26,6 @@ public class GetScoreText : MonoBehaviour
         {
             transform.localPosition = original;
             list.Add(gameObject);
-            return;
         };
     }
 }
