@@ -1,4 +1,4 @@
-// The start: does Unity's part and the part of the game that src/ lacks, and prints what each job did.
+// The start: does Unity's part and the part of the game that src/ lacks, and prints each outcome.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

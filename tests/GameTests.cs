@@ -22,7 +22,7 @@ public class GameTests
     private static bool Selected(string type, int i) => Get<Transform>("shopPanel", type, type + "_" + i, "selectBtn", "selected").gameObject.activeSelf;
 
     [Fact]
-    public void StartPlaysEveryJob()
+    public void StartPlaysEveryPart()
     {
         Main();
         Assert.Equal(DateTime.Today.Day, Menu.day);
