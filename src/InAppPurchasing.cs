@@ -82,7 +82,7 @@ public class InAppPurchasing : MonoBehaviour, IStoreListener
         crystalInventory.GetReward();
         return PurchaseProcessingResult.Complete;
     }
-    public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
+    public void OnPurchaseFailed(Product i, PurchaseFailureReason p)
     {
         print("购买失败");
     }
@@ -94,7 +94,7 @@ public class InAppPurchasing : MonoBehaviour, IStoreListener
         InternetAvailable = true;
     }
 
-    private void OnDeferred(Product product)
+    private void OnDeferred(Product obj)
     {
         print("网速慢");
     }
